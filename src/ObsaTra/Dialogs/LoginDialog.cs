@@ -68,7 +68,7 @@ namespace ObsaTra.Dialogs {
             }
         }
 
-        private bool IsValidEmail(string email) {
+        internal static bool IsValidEmail(string email) {
             try {
                 if (((!email.Contains("."))) || (!email.Contains("@"))) {
                     return false;
