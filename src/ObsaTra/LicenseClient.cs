@@ -56,7 +56,8 @@ namespace ObsaTra
                 }
                 catch (Exception ex)
                 {
-                    return new Response<Object>(null, "Error : Please check your internet connection and try again.", ex.Message.ToString());
+                    // "Error" in the title makes the dialogs retry against the fallback server.
+                    return new Response<Object>(null, "Error : Please check your internet connection and try again.", "Error : " + ex.Message);
                 }
             }
             // Reached only when the server answered with a non-success status.
@@ -98,7 +99,7 @@ namespace ObsaTra
                 }
                 catch (Exception ex)
                 {
-                    return new Response<Object>(null, "Error : Please check your internet connection and try again.", ex.Message.ToString());
+                    return new Response<Object>(null, "Error : Please check your internet connection and try again.", "Error : " + ex.Message);
                 }
             }
             return new Response<Object>(null, "Error : Please check your internet connection and try again.", "Error");
@@ -140,7 +141,7 @@ namespace ObsaTra
                 }
                 catch (Exception ex)
                 {
-                    return new Response<Object>(null, "Error : Please check your internet connection and try again.", ex.Message.ToString());
+                    return new Response<Object>(null, "Error : Please check your internet connection and try again.", "Error : " + ex.Message);
                 }
             }
             return new Response<Object>(null, "Error : Please check your internet connection and try again.", "Error");
