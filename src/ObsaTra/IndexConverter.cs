@@ -16,7 +16,7 @@ namespace ObsaTra
             // zero-based, or -1 if the container is not found.
             var item = (ListViewItem)value;
             var listView = ItemsControl.ItemsControlFromItemContainer(item) as ListView;
-            var index = listView.ItemContainerGenerator.IndexFromContainer(item);
+            var index = listView == null ? -1 : listView.ItemContainerGenerator.IndexFromContainer(item);
 
             return (index.ToString());
         }
