@@ -143,7 +143,7 @@ namespace ObsaTra.Dialogs {
                     proDialog.Title = "Authenticated.";
                     proDialog.lblProStatus.Text = "Logged in successfully.";
                     proDialog.Show();
-                    await Task.Factory.StartNew(new Action(gv));
+                    await Task.Factory.StartNew(new Action(CloseLoginProgress));
                     _frm_main.Activate();
                     await _frm_main.AppAllowed();
                 }
@@ -314,7 +314,7 @@ namespace ObsaTra.Dialogs {
                     proDialog.Title = "Logged In.";
                     proDialog.lblProStatus.Text = "Logged in as Guest successfully.";
                     proDialog.Show();
-                    await Task.Factory.StartNew(new Action(gx));
+                    await Task.Factory.StartNew(new Action(CloseTrialProgress));
                     _frm_main.Activate();
                     await _frm_main.AppAllowed();
                 }
@@ -438,16 +438,16 @@ namespace ObsaTra.Dialogs {
         }
 
 
-        void gv() {
+        void CloseLoginProgress() {
                 for (int j = 1; j <= 100; j++){
                 if (j > 50 || j < 75) {
                     Random rand = new Random();
-                    string iv = rand.Next(0, 50).ToString("D2");
-                    if (iv.StartsWith("0"))
+                    string delay = rand.Next(0, 50).ToString("D2");
+                    if (delay.StartsWith("0"))
                     {
-                        iv = rand.Next(0, 50).ToString("D2");
+                        delay = rand.Next(0, 50).ToString("D2");
                     }
-                    Thread.Sleep(Convert.ToInt32(iv));
+                    Thread.Sleep(Convert.ToInt32(delay));
                 }
                }
 
@@ -458,19 +458,19 @@ namespace ObsaTra.Dialogs {
                    
                 }));
             }
-        void gx()
+        void CloseTrialProgress()
         {
             for (int j = 1; j <= 100; j++)
             {
                 if (j > 50 || j < 75)
                 {
                     Random rand = new Random();
-                    string iv = rand.Next(0, 50).ToString("D2");
-                    if (iv.StartsWith("0"))
+                    string delay = rand.Next(0, 50).ToString("D2");
+                    if (delay.StartsWith("0"))
                     {
-                        iv = rand.Next(0, 50).ToString("D2");
+                        delay = rand.Next(0, 50).ToString("D2");
                     }
-                    Thread.Sleep(Convert.ToInt32(iv));
+                    Thread.Sleep(Convert.ToInt32(delay));
                 }
             }
 
