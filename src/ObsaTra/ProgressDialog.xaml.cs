@@ -60,9 +60,9 @@ namespace ObsaTra
                         if (i > 50 || i < 75)
                         {
                             Random r = new Random();
-                            string r11 = r.Next(00, 50).ToString("D2");
-                            if (r11.StartsWith("0")) { r11 = r.Next(00, 50).ToString("D2"); }
-                            Thread.Sleep(Convert.ToInt32(r11));
+                            string delay = r.Next(0, 50).ToString("D2");
+                            if (delay.StartsWith("0")) { delay = r.Next(0, 50).ToString("D2"); }
+                            Thread.Sleep(Convert.ToInt32(delay));
                         }
                     }
                     // Close must run on the UI thread. It goes through Window_Closing, so the
