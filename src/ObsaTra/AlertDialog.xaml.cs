@@ -23,11 +23,11 @@ namespace ObsaTra
             {
                 btnNo.Visibility = Visibility.Visible;
             }
-            RunExecuter(title, msg, command);
+            SetAlertText(title, msg, command);
             
         }
 
-        private void RunExecuter(string title, string msg, string command)
+        private void SetAlertText(string title, string msg, string command)
         {
             lblAlert.Text = msg;
             this.Title = title;
